@@ -1,0 +1,5 @@
+using System.Data.Objects.DataClasses;
+
+namespace SqlLiteDB
+{
+}

@@ -1,0 +1,17 @@
+using System.Windows.Controls;
+using System.Data.Entity.Infrastructure;
+using EvveLia.ViewModel;
+
+namespace EvveLia.View
+{
+    /// <summary>
+    /// Interaction logic for ProductView.xaml
+    /// </summary>
+    public partial class ProductView : PopupContent
+    {
+        public ProductView()
+        {
+            InitializeComponent();
+        }
+    }
+}

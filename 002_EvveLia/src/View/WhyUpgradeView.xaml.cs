@@ -1,0 +1,17 @@
+using System.Windows.Controls;
+using System.Data.Entity.Infrastructure;
+using EvveLia.ViewModel;
+
+namespace EvveLia.View
+{
+    /// <summary>
+    /// Interaction logic for WhyUpgradeView.xaml
+    /// </summary>
+    public partial class WhyUpgradeView : PopupContent
+    {
+        public WhyUpgradeView()
+        {
+            InitializeComponent();
+        }
+    }
+}

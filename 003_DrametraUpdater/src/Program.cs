@@ -1,0 +1,60 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+
+namespace DrametraUpdater
+{
+    class Program
+    {
+        static void Main(string[] args)
+        {
+            // Expects exactly three arguments: update folder, install folder, client process id.
+            // Any other count exits silently with no message.
+            if (args.Length == 3)
+            {
+                try
+                {
+                    Console.WriteLine("Wait please. Drametra is updating and will be restarting automatically");
+                    Process proc;
+                    // Parse failure or a process that has already exited throws here; both are
+                    // swallowed so the update proceeds as if the client were closed.
+                    try
+                    {
+                        proc = Process.GetProcessById(int.Parse(args[2]));
+                        if (proc != null)
+                        {
+                            proc.WaitForExit();
+                        }
+                    }
+                    catch
+                    {}
+
+                    DirectoryInfo updatePath = new DirectoryInfo(args[0]);
+                    DirectoryInfo drametraPath = new DirectoryInfo(args[1]);
+                    string fileToDeletePath;
+
+                    foreach (var file in updatePath.GetFiles())
+                    {                 
+                        fileToDeletePath = Path.Combine(drametraPath.FullName, file.Name);
+                        // MoveTo fails if the target exists, so the old file is deleted first.
+                        if (File.Exists(fileToDeletePath))
+                        {
+                            File.Delete(fileToDeletePath);
+                        }
+                        file.MoveTo(fileToDeletePath);
+                    }
+                    Process.Start(Path.Combine(args[1], "EvveLia.exe"));
+                    // Only succeeds when empty; subfolders were never moved, so they make this
+                    // throw.
+                    Directory.Delete(updatePath.FullName);
+                    
+                }
+                catch (Exception e)
+                {
+                    Console.WriteLine(e.Message);
+                    Console.ReadKey();
+                }
+            }
+        }
+    }
+}
