@@ -509,11 +509,10 @@ namespace SqlLiteDB
 
         public void AddImage(Image image)
         {
-            // Images is updated first so the relationship holds the image before OImages is first
-            // built. If OImages is still unbuilt, it is built from Images, which already contains
-            // the image, and the following Add then inserts it a second time.
-            Images.Add(image);
+            // OImages is updated first: if it is still unbuilt, it is built from Images as they
+            // stand, without the new image, so each collection receives the image once.
             OImages.Add(image);
+            Images.Add(image);
             IsDirty = true;
             // Raised so bound views re-read validation, since the screenshot count rule depends on
             // OImages.

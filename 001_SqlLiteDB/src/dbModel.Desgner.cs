@@ -6,6 +6,16 @@ using System.Data.Objects.DataClasses;
 using System.Runtime.Serialization;
 using System.Xml.Serialization;
 
+[assembly: EdmSchemaAttribute()]
+#region EDM Relationship Metadata
+
+[assembly: EdmRelationshipAttribute("dbModel", "FK_Images_0", "Product", System.Data.Metadata.Edm.RelationshipMultiplicity.One, typeof(SqlLiteDB.Product), "Image", System.Data.Metadata.Edm.RelationshipMultiplicity.Many, typeof(SqlLiteDB.Image), true)]
+[assembly: EdmRelationshipAttribute("dbModel", "ProductsCategories", "Product", System.Data.Metadata.Edm.RelationshipMultiplicity.Many, typeof(SqlLiteDB.Product), "Category", System.Data.Metadata.Edm.RelationshipMultiplicity.Many, typeof(SqlLiteDB.Category))]
+[assembly: EdmRelationshipAttribute("dbModel", "FK_CategoriesInBuilds_0", "Build", System.Data.Metadata.Edm.RelationshipMultiplicity.One, typeof(SqlLiteDB.Build), "CategoriesInBuild", System.Data.Metadata.Edm.RelationshipMultiplicity.Many, typeof(SqlLiteDB.CategoryInBuild), true)]
+[assembly: EdmRelationshipAttribute("dbModel", "FK_CategoriesInBuilds_1", "Category", System.Data.Metadata.Edm.RelationshipMultiplicity.One, typeof(SqlLiteDB.Category), "CategoriesInBuild", System.Data.Metadata.Edm.RelationshipMultiplicity.Many, typeof(SqlLiteDB.CategoryInBuild), true)]
+
+#endregion
+
 namespace SqlLiteDB
 {
     #region Contexts
