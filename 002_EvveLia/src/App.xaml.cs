@@ -19,6 +19,23 @@ namespace EvveLia
         NotifyIcon _notifyIcon;
         private MenuItem _hideOrShowItem;
 
+        /// <summary>
+        /// Runs the application only in the first instance of this user; a later launch hands its
+        /// command line to that instance and ends.
+        /// </summary>
+        [STAThread]
+        public static void Main()
+        {
+            if (SingleInstance<App>.InitializeAsFirstInstance(Unique))
+            {
+                var application = new App();
+                application.InitializeComponent();
+                application.Run();
+
+                SingleInstance<App>.Cleanup();
+            }
+        }
+
         protected override void OnStartup(StartupEventArgs e)
         {
             // if 'quit' argument was passed

@@ -15,7 +15,6 @@ using System.Xml;
 using System.Xml.Serialization;
 using System.Linq;
 using SqlLiteDB;
-using CtrDrametra;
 
 namespace EvveLia
 {

@@ -68,7 +68,7 @@ namespace EvveLia.View
                 {
                     // The template code is appended with '&', so product.Url must already hold a
                     // query; "page?id=7" becomes "page?id=7&templateId=3".
-                    browser.Navigate(product.Url + "&templateId=" + Settings.Default.TemplateCode.ToString());
+                    browser.Navigate(product.Url + "&templateId=" + Properties.Settings.Default.TemplateCode.ToString());
                     titleBlock.Text = "Loading...";
                     this.DataContext = product;
                 }

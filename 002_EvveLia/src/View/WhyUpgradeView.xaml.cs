@@ -1,5 +1,4 @@
 using System.Windows.Controls;
-using System.Data.Entity.Infrastructure;
 using EvveLia.ViewModel;
 
 namespace EvveLia.View

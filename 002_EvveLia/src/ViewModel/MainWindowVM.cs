@@ -12,13 +12,15 @@ using System.Windows.Documents;
 using System.Windows.Forms;
 using Drametra.App;
 using Drametra.Controls;
-using Drametra.Utils;
 using Drametra.ViewModel;
 using EvveLia.Properties;
 using EvveLia.View;
+using Statistics = SqlLiteDB.Statistics;
 
 namespace EvveLia.ViewModel
 {
+    using Settings = EvveLia.Properties.Settings;
+
     public class MainWindowVM : ViewModelBase
     {
         private dbEntities _model;
@@ -141,7 +143,7 @@ namespace EvveLia.ViewModel
                 {
                     // Time spent on the outgoing category is recorded before the switch, and then
                     // the clock restarts.
-                    IncreaseTime(Statistics.TimeTypes.CategorySelect, _selectedCategory.CategoryID, DateTime.Now - _lastCategoryChange);
+                    IncreaseTime(Statistics.TimeTypes.Category, _selectedCategory.CategoryID, DateTime.Now - _lastCategoryChange);
                     _lastCategoryChange = DateTime.Now;
                 }
 
@@ -213,7 +215,7 @@ namespace EvveLia.ViewModel
                     _productView.Close += (s, e) =>
                     {
                         Product p = _productView.DataContext as Product;
-                        if (p != null) IncreaseTime(Statistics.TimeTypes.ProductDescription, p.ProductID, e.LiveTime);
+                        if (p != null) IncreaseTime(Statistics.TimeTypes.Product, p.ProductID, e.LiveTime);
                     };
                 }
 
@@ -230,7 +232,7 @@ namespace EvveLia.ViewModel
                     _tutorialView.Close += (s, e) =>
                     {
                         Product p = _tutorialView.DataContext as Product;
-                        if (p != null) IncreaseTime(Statistics.TimeTypes.ProductTutorial, p.ProductID, e.LiveTime);
+                        if (p != null) IncreaseTime(Statistics.TimeTypes.Tutorial, p.ProductID, e.LiveTime);
                     };
                 }
 
@@ -247,7 +249,7 @@ namespace EvveLia.ViewModel
                     _articleView.Close += (s, e) =>
                     {
                         Article a = _articleView.DataContext as Article;
-                        if (a != null) IncreaseTime(Statistics.TimeTypes.ArticleDescription, a.ArticleID, e.LiveTime);
+                        if (a != null) IncreaseTime(Statistics.TimeTypes.Article, a.ArticleID, e.LiveTime);
                     };
                 }
 
@@ -264,7 +266,7 @@ namespace EvveLia.ViewModel
                     _browserView.Close += (s, e) =>
                     {
                         Product p = _browserView.DataContext as Product;
-                        if (p != null) IncreaseTime(Statistics.TimeTypes.Browser, p.ProductID, e.LiveTime);
+                        if (p != null) IncreaseTime(Statistics.TimeTypes.BuyDialog, p.ProductID, e.LiveTime);
                     };
                 }
                 return _browserView;
@@ -302,14 +304,14 @@ namespace EvveLia.ViewModel
                     {
                         ProductPopup.InitializePopup(p);
                         PopupContainer.Add(ProductPopup);
-                        IncreaseClicks(Statistics.ClickTypes.ProductDescription, p.ProductID);
+                        IncreaseClicks(Statistics.ClickTypes.Product, p.ProductID);
                     });
                 ShowTutorial = new WeakDelegateCommand<Product>(
                     (p) =>
                     {
                         TutorialPopup.InitializePopup(p);
                         PopupContainer.Add(TutorialPopup);
-                        IncreaseClicks(Statistics.ClickTypes.ProductTutorail, p.ProductID);
+                        IncreaseClicks(Statistics.ClickTypes.Tutorial, p.ProductID);
                     });
                 // Only ShowArticle and ShowBuyNow refuse a null parameter.
                 ShowArticle = new WeakDelegateCommand<Article>(
@@ -317,7 +319,7 @@ namespace EvveLia.ViewModel
                     {
                         ArticlePopup.InitializePopup(a);
                         PopupContainer.Add(ArticlePopup);
-                        IncreaseClicks(Statistics.ClickTypes.ArticleDescription, a.ArticleID);
+                        IncreaseClicks(Statistics.ClickTypes.Article, a.ArticleID);
 
                     },
                     (a) => a != null);
@@ -347,7 +349,7 @@ namespace EvveLia.ViewModel
                 ShowUpgrade = new WeakDelegateCommand(
                     () => PopupContainer.Add(new RegisterView()));
                 ShowSettings = new WeakDelegateCommand(
-                    () => { Settings settings = new Settings(); settings.Owner = System.Windows.Application.Current.MainWindow; settings.ShowDialog(); });
+                    () => { EvveLia.Settings settings = new EvveLia.Settings(); settings.Owner = System.Windows.Application.Current.MainWindow; settings.ShowDialog(); });
                 // An invalid code is ignored. A valid one is stored and switches to pro, which
                 // reloads products without the price filter.
                 Activate = new WeakDelegateCommand<string>(
@@ -368,7 +370,7 @@ namespace EvveLia.ViewModel
                         // to.
                         if (SelectedCategory == null) return;
 
-                          IncreaseTime(Statistics.TimeTypes.CategorySelect, SelectedCategory.CategoryID, DateTime.Now - _lastCategoryChange);
+                          IncreaseTime(Statistics.TimeTypes.Category, SelectedCategory.CategoryID, DateTime.Now - _lastCategoryChange);
                             _lastCategoryChange = DateTime.Now;
                             
                     });
@@ -487,7 +489,7 @@ namespace EvveLia.ViewModel
                                new List<Product>(selectedCategory.Category.Products.Where(p => p.IsActive));
                     // A category selection counts as a click only after its product list has been
                     // built.
-                    IncreaseClicks(Statistics.ClickTypes.CategorySelect, selectedCategory.CategoryID);
+                    IncreaseClicks(Statistics.ClickTypes.Category, selectedCategory.CategoryID);
                 }
                 catch (NullReferenceException)
                 {
@@ -576,7 +578,7 @@ namespace EvveLia.ViewModel
             {
                 // Flushes the current category's time so the report covers up to now. With no
                 // selected category this line throws, and the catch drops the whole send.
-                IncreaseTime(Statistics.TimeTypes.CategorySelect, SelectedCategory.CategoryID, DateTime.Now - _lastCategoryChange);
+                IncreaseTime(Statistics.TimeTypes.Category, SelectedCategory.CategoryID, DateTime.Now - _lastCategoryChange);
                 _lastCategoryChange = DateTime.Now;
 
                 List<ClicksStatistic> clicks = GetClicks();
@@ -708,8 +710,8 @@ namespace EvveLia.ViewModel
         /// </summary>
         private String GetClickName(long id, Statistics.ClickTypes type)
         {
-            if (type == Statistics.ClickTypes.ProductDescription ||
-                type == Statistics.ClickTypes.ProductTutorail ||
+            if (type == Statistics.ClickTypes.Product ||
+                type == Statistics.ClickTypes.Tutorial ||
                 type == Statistics.ClickTypes.FastBuyNow ||
                 type == Statistics.ClickTypes.BuyNow ||
                 type == Statistics.ClickTypes.TutorialBuyNow)
@@ -718,12 +720,12 @@ namespace EvveLia.ViewModel
                 return p != null ? p.Name : null;
             }
 
-            if (type == Statistics.ClickTypes.ArticleDescription)
+            if (type == Statistics.ClickTypes.Article)
             {
                 var a = Model.Articles.FirstOrDefault(i => i.ArticleID == id);
                 return a != null ? a.Title : null;
             }
-            if (type == Statistics.ClickTypes.CategorySelect)
+            if (type == Statistics.ClickTypes.Category)
             {
                 var a = Model.Categories.FirstOrDefault(i => i.CategoryID == id);
                 return a != null ? a.Name : null;
@@ -733,20 +735,20 @@ namespace EvveLia.ViewModel
         }
         private String GetTimeName(long id, Statistics.TimeTypes type)
         {
-            if (type == Statistics.TimeTypes.ProductDescription ||
-                type == Statistics.TimeTypes.ProductTutorial ||
-                type == Statistics.TimeTypes.Browser)
+            if (type == Statistics.TimeTypes.Product ||
+                type == Statistics.TimeTypes.Tutorial ||
+                type == Statistics.TimeTypes.BuyDialog)
             {
                 var p = Model.Products.FirstOrDefault(i => i.ProductID == id);
                 return p != null ? p.Name : null;
             }
 
-            if (type == Statistics.TimeTypes.ArticleDescription)
+            if (type == Statistics.TimeTypes.Article)
             {
                 var a = Model.Articles.FirstOrDefault(i => i.ArticleID == id);
                 return a != null ? a.Title : null;
             }
-            if (type == Statistics.TimeTypes.CategorySelect)
+            if (type == Statistics.TimeTypes.Category)
             {
                 var a = Model.Categories.FirstOrDefault(i => i.CategoryID == id);
                 return a != null ? a.Name : null;
