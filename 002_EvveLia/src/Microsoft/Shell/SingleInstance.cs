@@ -39,6 +39,7 @@ namespace Microsoft.Shell {
 
         public static void Cleanup() {
             if (_singleInstanceMutex != null) {
+                _singleInstanceMutex.ReleaseMutex();
                 _singleInstanceMutex.Close();
                 _singleInstanceMutex = null;
             }
@@ -65,14 +66,20 @@ namespace Microsoft.Shell {
         private static void Listen() {
             while (true) {
                 var args = new List<string>();
-                using (var server = new NamedPipeServerStream(_channelName, PipeDirection.In, 1)) {
-                    server.WaitForConnection();
-                    using (var reader = new StreamReader(server, Encoding.UTF8)) {
-                        string line;
-                        while ((line = reader.ReadLine()) != null) {
-                            args.Add(line);
+                try {
+                    using (var server = new NamedPipeServerStream(_channelName, PipeDirection.In, 1)) {
+                        server.WaitForConnection();
+                        using (var reader = new StreamReader(server, Encoding.UTF8)) {
+                            string line;
+                            while ((line = reader.ReadLine()) != null) {
+                                args.Add(line);
+                            }
                         }
                     }
+                }
+                catch (IOException) {
+                    // A launch that broke off while writing; wait for the next one.
+                    continue;
                 }
 
                 Application application = Application.Current;
