@@ -443,8 +443,7 @@ namespace SqlLiteDB
 
         public string Error
         {
-            // Delegates to the EF base implementation through the interface rather than combining
-            // the per-column messages below.
+            // IDataErrorExtensions.GetError joins the per-column messages below.
             get { return ((IDataErrorInfo)this).GetError(); }
         }
 
