@@ -33,9 +33,11 @@ namespace DrametraUpdater
                     DirectoryInfo drametraPath = new DirectoryInfo(args[1]);
                     string fileToDeletePath;
 
-                    foreach (var file in updatePath.GetFiles())
+                    foreach (var file in updatePath.GetFiles("*", SearchOption.AllDirectories))
                     {                 
-                        fileToDeletePath = Path.Combine(drametraPath.FullName, file.Name);
+                        // Files in subfolders go to the same subfolders of the install folder.
+                        fileToDeletePath = Path.Combine(drametraPath.FullName, file.FullName.Substring(updatePath.FullName.Length).TrimStart(Path.DirectorySeparatorChar));
+                        Directory.CreateDirectory(Path.GetDirectoryName(fileToDeletePath));
                         // MoveTo fails if the target exists, so the old file is deleted first.
                         if (File.Exists(fileToDeletePath))
                         {
@@ -44,9 +46,8 @@ namespace DrametraUpdater
                         file.MoveTo(fileToDeletePath);
                     }
                     Process.Start(Path.Combine(args[1], "EvveLia.exe"));
-                    // Only succeeds when empty; subfolders were never moved, so they make this
-                    // throw.
-                    Directory.Delete(updatePath.FullName);
+                    // Every file has been moved; the now empty subfolders go with it.
+                    Directory.Delete(updatePath.FullName, true);
                     
                 }
                 catch (Exception e)
