@@ -42,6 +42,7 @@ namespace EvveLia
             if (e.Args.Length > 0 && e.Args[0] == ApplicationArguments.Quit)
             {
                 Shutdown();
+                return;
             }
 
             // Closing windows never ends the app; only an explicit Shutdown, from Quit or a quit
@@ -79,8 +80,8 @@ namespace EvveLia
                 locator.Main.BeginSendStatistics();
             }
             // Disposing removes the icon from the notification area; otherwise it can linger after
-            // the process ends.
-            _notifyIcon.Dispose();
+            // the process ends. A quit argument at start ends the app before the icon is made.
+            if (_notifyIcon != null) _notifyIcon.Dispose();
             base.OnExit(e);
         }
 

@@ -106,7 +106,7 @@ namespace EvveLia
                         }
                     }
                 }
-                using (var fileStream = new FileStream(EvveLia.Properties.Settings.Default.UpdateListCache, FileMode.Open, FileAccess.Read))
+                using (var fileStream = new FileStream(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, EvveLia.Properties.Settings.Default.UpdateListCache), FileMode.Open, FileAccess.Read))
                 {
                     using (var reader = XmlReader.Create(fileStream, readerSettings))
                     {

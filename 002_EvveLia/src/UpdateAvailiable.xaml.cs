@@ -129,10 +129,10 @@ namespace EvveLia
                         }));
                     ParameterizedThreadStart progressStart=new ParameterizedThreadStart(readed =>
                     {
-                        currProgress+=(int)readed/1024;
-                        currentText.Text=currProgress.ToString()+"Kb";
+                        currProgress+=(int)readed;
+                        currentText.Text=(currProgress/1024).ToString()+"Kb";
                         if(length>0)
-                            progressBar.Value=(int)(100 * currProgress/length);
+                            progressBar.Value=(int)(100 * (currProgress/1024)/length);
                     });
                     foreach(FileInformation f in DownloadList)
                     {
@@ -186,12 +186,12 @@ namespace EvveLia
                             if(fs!=null) fs.Dispose();
                         }
 
-                        string path=Environment.CurrentDirectory;
+                        string path=Path.GetDirectoryName(Process.GetCurrentProcess().MainModule.FileName);
                         var info=new ProcessStartInfo();
                         StringBuilder args=new StringBuilder();
                         args.Append('"');
                         args.Append(folder);
-                        args.Append(" \" \"");
+                        args.Append("\" \"");
                         args.Append(path);
                         args.Append("\" ");
                         args.Append(Process.GetCurrentProcess().Id);
@@ -208,14 +208,15 @@ namespace EvveLia
                             Dispatcher.Invoke(System.Windows.Threading.DispatcherPriority.Normal, new ThreadStart(
                                 () => Application.Current.Shutdown()));
                         }
-                        catch
+                        catch(Exception ex)
                         {
+                            CleanupDirectory(folder);
                             Dispatcher.Invoke(System.Windows.Threading.DispatcherPriority.Normal, new ThreadStart(
-                                () => Close()));
+                                () => { MessageBox.Show(ex.Message); Close(); }));
                         }
                     }
                 }
-                catch(WebException)
+                catch(Exception)
                 {
                     CleanupDirectory(folder);
                     Dispatcher.Invoke(System.Windows.Threading.DispatcherPriority.Normal, new ThreadStart(

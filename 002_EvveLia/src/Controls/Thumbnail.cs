@@ -71,25 +71,36 @@ namespace EvveLia.Controls
                 ThreadPool.QueueUserWorkItem(o =>
                     {
                         var bmp = new BitmapImage();
-                        using (var ms = new MemoryStream(bitmapData))
+                        try
                         {
-                            bmp.BeginInit();
-                            bmp.DecodePixelHeight = (int)height;
-                            // OnLoad reads the whole stream during EndInit, so the stream can be
-                            // disposed right after.
-                            bmp.CacheOption = BitmapCacheOption.OnLoad;
-                            bmp.StreamSource = ms;
-                            bmp.EndInit();
+                            using (var ms = new MemoryStream(bitmapData))
+                            {
+                                bmp.BeginInit();
+                                bmp.DecodePixelHeight = (int)height;
+                                // OnLoad reads the whole stream during EndInit, so the stream can
+                                // be disposed right after.
+                                bmp.CacheOption = BitmapCacheOption.OnLoad;
+                                bmp.StreamSource = ms;
+                                bmp.EndInit();
+                            }
+                            // Freezing lets a bitmap created on a pool thread be used by the UI
+                            // thread.
+                            bmp.Freeze();
                         }
-                        // Freezing lets a bitmap created on a pool thread be used by the UI
-                        // thread.
-                        bmp.Freeze();
+                        catch (Exception)
+                        {
+                            // Bytes that do not decode leave the thumbnail empty.
+                            bmp = null;
+                        }
                         bitmapData = null;
-                        // Invoke blocks the worker until the Source is assigned. A later decode
-                        // that finishes first can be overwritten by an earlier one.
+                        // Invoke blocks the worker until the Source is assigned. A decode that a
+                        // later change of BitmapData or ThumbnailHeight has outdated is dropped.
                         thisControl.Dispatcher.Invoke(System.Windows.Threading.DispatcherPriority.Normal, new Action(() =>
                         {
-                            thisControl._image.Source = bmp;
+                            if (thisControl.GetValue(BitmapDataProperty) == data && height.Equals(thisControl.GetValue(ThumbnailHeightProperty)))
+                            {
+                                thisControl._image.Source = bmp;
+                            }
                             bmp = null;
                         }));
                     }

@@ -36,6 +36,11 @@ namespace EvveLia.ViewModel
 
         private DateTime _lastCategoryChange;
 
+        private System.Threading.Timer _statisticsTimer;
+        // Model is not thread-safe, and the UI thread, the category worker and the statistics
+        // timer all use it.
+        private readonly object _modelLock = new object();
+
         private ProductView _productView;
         private TutorialView _tutorialView;
         private ArticleView _articleView;
@@ -103,7 +108,7 @@ namespace EvveLia.ViewModel
             get
             {
                 // Counts products priced at zero across the whole model, including inactive ones.
-                return Model.Products.Where(p => p.Price == 0).Count();
+                lock (_modelLock) return Model.Products.Where(p => p.Price == 0).Count();
             }
         }
 
@@ -386,18 +391,22 @@ namespace EvveLia.ViewModel
                 // Runs on the thread pool; see SelectedCategory.
                 _selectCategoryCallback = (category) =>
                 {
-                    ChangeProducts(category);
+                    lock (_modelLock)
+                    {
+                        ChangeProducts(category);
+                    }
                     OnPropertyChanged("Products");
                     GC.Collect();
                 };
 
 
                 // The single-argument constructor starts the timer disabled. Change then makes the
-                // first tick fire one hour after construction.
-                System.Threading.Timer timer = new System.Threading.Timer((o)=>SendStatistics());
+                // first tick fire one hour after construction. The field keeps the timer from
+                // being collected.
+                _statisticsTimer = new System.Threading.Timer((o)=>SendStatistics());
                 // One hour is 3,600,000 ms, which fits in an int.
                 int c = (int)TimeSpan.FromHours(1).TotalMilliseconds;
-                timer.Change(c, c);
+                _statisticsTimer.Change(c, c);
             }
 
             // Sample data for the designer: four articles, categories and products, with the first
@@ -500,44 +509,50 @@ namespace EvveLia.ViewModel
         /// <summary>
         /// Keeps one row per (type, id) pair; the first click creates a row with count 1. Saves on
         /// every call. It runs on whichever thread calls it: UI commands, the category worker or
-        /// the statistics timer.
+        /// the statistics timer, one at a time under the model lock.
         /// </summary>
         private void IncreaseClicks(Statistics.ClickTypes type, long id)
         {
-            var statistic = Model.ClicksStatistics.FirstOrDefault(i => i.ClickType == (int)type && i.ItemID == id);
-            if (statistic != null)
+            lock (_modelLock)
             {
-                statistic.ClicksCount++;
+                var statistic = Model.ClicksStatistics.FirstOrDefault(i => i.ClickType == (int)type && i.ItemID == id);
+                if (statistic != null)
+                {
+                    statistic.ClicksCount++;
+                }
+                else
+                {
+                    statistic = new ClicksStatistic();
+                    statistic.ClicksCount = 1;
+                    statistic.ClickType = (int)type;
+                    statistic.ItemID = id;
+                    Model.AddToClicksStatistics(statistic);
+                }
+                Model.SaveChanges();
             }
-            else
-            {
-                statistic = new ClicksStatistic();
-                statistic.ClicksCount = 1;
-                statistic.ClickType = (int)type;
-                statistic.ItemID = id;
-                Model.AddToClicksStatistics(statistic);
-            }
-            Model.SaveChanges();
         }
         /// <summary>
         /// Same per-(type, id) scheme as IncreaseClicks, but it accumulates durations.
         /// </summary>
         private void IncreaseTime(Statistics.TimeTypes type, long id, TimeSpan span)
         {
-            var statistic = Model.TimeStatistics.FirstOrDefault(i => i.TimeType == (int)type && i.ItemID == id);
-            if (statistic != null)
+            lock (_modelLock)
             {
-                statistic.Time += span;
+                var statistic = Model.TimeStatistics.FirstOrDefault(i => i.TimeType == (int)type && i.ItemID == id);
+                if (statistic != null)
+                {
+                    statistic.Time += span;
+                }
+                else
+                {
+                    statistic = new TimeStatistic();
+                    statistic.Time = span;
+                    statistic.TimeType = (int)type;
+                    statistic.ItemID = id;
+                    Model.AddToTimeStatistics(statistic);
+                }
+                Model.SaveChanges();
             }
-            else
-            {
-                statistic = new TimeStatistic();
-                statistic.Time = span;
-                statistic.TimeType = (int)type;
-                statistic.ItemID = id;
-                Model.AddToTimeStatistics(statistic);
-            }
-            Model.SaveChanges();
         }
 
         [System.Diagnostics.DebuggerStepThrough]
@@ -581,32 +596,39 @@ namespace EvveLia.ViewModel
                 IncreaseTime(Statistics.TimeTypes.Category, SelectedCategory.CategoryID, DateTime.Now - _lastCategoryChange);
                 _lastCategoryChange = DateTime.Now;
 
-                List<ClicksStatistic> clicks = GetClicks();
-                List<TimeStatistic> times = GetTimes();
+                List<ClicksStatistic> clicks;
+                List<TimeStatistic> times;
 
                 List<ClickStatisticItem> jClics = new List<ClickStatisticItem>();
                 List<TimeStatisticItem> jTimes = new List<TimeStatisticItem>();
 
-                foreach (var item in clicks)
+                // The model is locked while the report is read from it, but not during the send.
+                lock (_modelLock)
                 {
-                    jClics.Add(new ClickStatisticItem()
-                    {
-                        Count = item.ClicksCount,
-                        ClickType = ((Statistics.ClickTypes)item.ClickType).ToString(),
-                        ID = item.ItemID,
-                        Name = GetClickName(item.ItemID, (Statistics.ClickTypes)item.ClickType)
-                    });
+                    clicks = GetClicks();
+                    times = GetTimes();
 
-                }
-                foreach (var item in times)
-                {
-                    jTimes.Add(new TimeStatisticItem()
+                    foreach (var item in clicks)
                     {
-                        ID = item.ItemID,
-                        Time = item.Time.ToString(),
-                        TimeType = ((Statistics.TimeTypes)item.TimeType).ToString(),
-                        Name = GetTimeName(item.ItemID, (Statistics.TimeTypes)item.TimeType)
-                    });
+                        jClics.Add(new ClickStatisticItem()
+                        {
+                            Count = item.ClicksCount,
+                            ClickType = ((Statistics.ClickTypes)item.ClickType).ToString(),
+                            ID = item.ItemID,
+                            Name = GetClickName(item.ItemID, (Statistics.ClickTypes)item.ClickType)
+                        });
+
+                    }
+                    foreach (var item in times)
+                    {
+                        jTimes.Add(new TimeStatisticItem()
+                        {
+                            ID = item.ItemID,
+                            Time = item.Time.ToString(),
+                            TimeType = ((Statistics.TimeTypes)item.TimeType).ToString(),
+                            Name = GetTimeName(item.ItemID, (Statistics.TimeTypes)item.TimeType)
+                        });
+                    }
                 }
                 MainWindow.Instance.MeasureTimes();
                 // Resets again because MeasureTimes runs after the flush above.
@@ -635,17 +657,24 @@ namespace EvveLia.ViewModel
                 // for the next attempt.
                 request.Send("http://www.drametra.com/UpdateInfo");
 
-                // Clears the click rows only after a send that did not throw.
-                foreach (var item in clicks)
+                // Clears the reported click and time rows only after a send that did not throw.
+                lock (_modelLock)
                 {
-                    Model.DeleteObject(item);
-                }
-
-                if (Model.ClicksStatistics.Any())
-                {
-                    foreach (var item in Model.ClicksStatistics)
+                    foreach (var item in clicks)
                     {
                         Model.DeleteObject(item);
+                    }
+                    foreach (var item in times)
+                    {
+                        Model.DeleteObject(item);
+                    }
+
+                    if (Model.ClicksStatistics.Any())
+                    {
+                        foreach (var item in Model.ClicksStatistics)
+                        {
+                            Model.DeleteObject(item);
+                        }
                     }
                     Model.SaveChanges();
                 }
