@@ -18,11 +18,11 @@ namespace UnitTests
         private static string SourceFolder()
         {
             var folder = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
-            while (!Directory.Exists(Path.Combine(folder.FullName, "002_EvveLia")))
+            while (!Directory.Exists(Path.Combine(folder.FullName, "EvveLia")))
             {
                 folder = folder.Parent;
             }
-            return Path.Combine(folder.FullName, "002_EvveLia", "src");
+            return Path.Combine(folder.FullName, "EvveLia", "src");
         }
 
         /// <summary>
