@@ -41,27 +41,27 @@ namespace SqlLiteDB
         }
         public BitmapImage GetImage(int pixelHeight )
         {
-            BitmapImage _BitmapImage = null;
+            BitmapImage bitmapImage = null;
             byte[] bytes = this.Bitmap;
             if (bytes != null)
             {
-                _BitmapImage = new BitmapImage();
+                bitmapImage = new BitmapImage();
                
                     using (MemoryStream ms = new MemoryStream(bytes))
                     {
-                    _BitmapImage.BeginInit();
+                    bitmapImage.BeginInit();
                     // Only the height is set, so the width follows the aspect ratio; zero keeps
                     // the stored size.
-                    _BitmapImage.DecodePixelHeight = pixelHeight;
-                    _BitmapImage.StreamSource = ms;
+                    bitmapImage.DecodePixelHeight = pixelHeight;
+                    bitmapImage.StreamSource = ms;
                     // The stream is disposed right after EndInit, so the pixels must be read here;
                     // a deferred cache option would decode from a closed stream.
-                    _BitmapImage.CacheOption = BitmapCacheOption.OnLoad;
-                    _BitmapImage.EndInit();
+                    bitmapImage.CacheOption = BitmapCacheOption.OnLoad;
+                    bitmapImage.EndInit();
                     }
-                    _BitmapImage.Freeze(); 
+                    bitmapImage.Freeze(); 
             }
-            return _BitmapImage;
+            return bitmapImage;
         }
     }
 }

@@ -444,7 +444,7 @@ namespace SqlLiteDB
         public string Error
         {
             // IDataErrorExtensions.GetError joins the per-column messages below.
-            get { return ((IDataErrorInfo)this).GetError(); }
+            get { return this.GetError(); }
         }
 
         /// <summary>

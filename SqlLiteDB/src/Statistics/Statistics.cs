@@ -1,7 +1,7 @@
 namespace SqlLiteDB.Statistics
 {
     /// <summary>
-    /// Numbers are likely stored in statistics data, so existing values should not be changed. The
+    /// The numbers are stored in the statistics tables, so existing values must not change. The
     /// 2x group lines up with ClickTypes.
     /// </summary>
     public enum TimeTypes
