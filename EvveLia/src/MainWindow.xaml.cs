@@ -31,8 +31,8 @@ namespace EvveLia
         private DateTime _lastChange;
         private WindowState _lastState;
         private bool _inTray = false;
-        private static MainWindow w;
-        public static MainWindow Instance{get{return w;} private set{w = value;}}
+        private static MainWindow _instance;
+        public static MainWindow Instance{get{return _instance;} private set{_instance = value;}}
         public System.TimeSpan InNormal { get; set; }
         public System.TimeSpan InMinimized { get; set; }
         public System.TimeSpan InTray { get; set; }
@@ -134,7 +134,7 @@ namespace EvveLia
 
         }
 
-        #region Window commnads 
+        #region Window commands 
 
         public void Hide()
         {

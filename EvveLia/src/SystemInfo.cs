@@ -85,32 +85,32 @@ namespace EvveLia
 
             ManagementObjectSearcher searcher;
             // Stops at the first instance that supplied both Caption and OSArchitecture.
-            bool end1 = false, end2 = false;
+            bool captionFound = false, architectureFound = false;
             StringBuilder builder = new StringBuilder();
 
             try
             {
                 searcher = new ManagementObjectSearcher("SELECT * FROM Win32_OperatingSystem");
-                foreach (ManagementObject wmi_HD in searcher.Get())
+                foreach (ManagementObject wmiObject in searcher.Get())
                 {
-                    if (end1 && end2)
+                    if (captionFound && architectureFound)
                         break;
 
-                    PropertyDataCollection properties = wmi_HD.Properties;
-                    foreach (var proper in properties)
+                    PropertyDataCollection properties = wmiObject.Properties;
+                    foreach (var property in properties)
                     {
-                        if (proper.Name == "Caption")
+                        if (property.Name == "Caption")
                         {
                             // Caption and OSArchitecture are appended with no separator, in the
                             // order the properties are enumerated. Any exception, such as a null
                             // Value, ends the scan and keeps whatever was already appended.
-                            builder.Append(proper.Value.ToString());
-                            end1 = true;
+                            builder.Append(property.Value.ToString());
+                            captionFound = true;
                         }
-                        else if (proper.Name == "OSArchitecture")
+                        else if (property.Name == "OSArchitecture")
                         {
-                            builder.Append(proper.Value.ToString());
-                            end2 = true;
+                            builder.Append(property.Value.ToString());
+                            architectureFound = true;
                         }
                         else
                         {
@@ -138,22 +138,22 @@ namespace EvveLia
             {
                 searcher = new ManagementObjectSearcher("SELECT * FROM Win32_Processor");
                 double dval;
-                foreach (ManagementObject wmi_HD in searcher.Get())
+                foreach (ManagementObject wmiObject in searcher.Get())
                 {
                     // Only the first processor instance that supplies both values is used.
                     if (speed != null && type != null)
                         break;
 
-                    PropertyDataCollection properties = wmi_HD.Properties;
-                    foreach (var proper in properties)
+                    PropertyDataCollection properties = wmiObject.Properties;
+                    foreach (var property in properties)
                     {
-                        if (proper.Name == "Name")
+                        if (property.Name == "Name")
                         {
-                            type = proper.Value.ToString();
+                            type = property.Value.ToString();
                         }
-                        else if (proper.Name == "MaxClockSpeed")
+                        else if (property.Name == "MaxClockSpeed")
                         {
-                            if (double.TryParse(proper.Value.ToString(), out dval))
+                            if (double.TryParse(property.Value.ToString(), out dval))
                             {
                                 // MaxClockSpeed is reported in MHz, so 3400 becomes "3.4GHz". The
                                 // decimal separator follows the current culture.
@@ -187,17 +187,17 @@ namespace EvveLia
             {
                 searcher = new ManagementObjectSearcher("SELECT * FROM Win32_MemoryDevice");
                 double dval;
-                foreach (ManagementObject wmi_HD in searcher.Get())
+                foreach (ManagementObject wmiObject in searcher.Get())
                 {
                     if (size != null)
                         break;
 
-                    PropertyDataCollection properties = wmi_HD.Properties;
-                    foreach (var proper in properties)
+                    PropertyDataCollection properties = wmiObject.Properties;
+                    foreach (var property in properties)
                     {
-                        if (proper.Name == "EndingAddress")
+                        if (property.Name == "EndingAddress")
                         {
-                            if (double.TryParse(proper.Value.ToString(), out dval))
+                            if (double.TryParse(property.Value.ToString(), out dval))
                             {
                                 // EndingAddress is reported in kilobytes and is inclusive, so
                                 // adding one gives the size. For example, 4194303 becomes 4194304
@@ -220,11 +220,11 @@ namespace EvveLia
         /// </summary>
         public static int GetHash()
         {
-            var pc=new StringBuilder();
-            pc.Append(Prosessor);
-            pc.Append(Memory);
+            var builder=new StringBuilder();
+            builder.Append(Prosessor);
+            builder.Append(Memory);
 
-            return pc.ToString().GetHashCode();
+            return builder.ToString().GetHashCode();
         }
     }
 }

@@ -98,7 +98,7 @@ namespace EvveLia
                     {
                         progressBar.Visibility=System.Windows.Visibility.Visible;
                         progressBar.IsIndeterminate=true;
-                        dButton.IsEnabled=false;
+                        downloadButton.IsEnabled=false;
                     }));
                 var client=new WebClient();
                 string folder=Path.Combine(Path.GetTempPath(), "Drametra"+new Random().Next().ToString());
@@ -123,13 +123,13 @@ namespace EvveLia
                         () =>
                         {
                             fullSize.Text=length.ToString()+"Kb";
-                            text.Visibility=System.Windows.Visibility.Visible;
+                            progressText.Visibility=System.Windows.Visibility.Visible;
                             progressBar.IsIndeterminate=false;
-                            dButton.IsEnabled=false;
+                            downloadButton.IsEnabled=false;
                         }));
-                    ParameterizedThreadStart progressStart=new ParameterizedThreadStart(readed =>
+                    ParameterizedThreadStart progressStart=new ParameterizedThreadStart(bytesRead =>
                     {
-                        currProgress+=(int)readed;
+                        currProgress+=(int)bytesRead;
                         currentText.Text=(currProgress/1024).ToString()+"Kb";
                         if(length>0)
                             progressBar.Value=(int)(100 * (currProgress/1024)/length);

@@ -23,9 +23,9 @@ namespace EvveLia.Controls
             _image = new Image();
 
             // Forwards this control's Tag to the inner Image.
-            var b = new Binding("Tag");
-            b.Source = this;
-            _image.SetBinding(Image.TagProperty, b);
+            var binding = new Binding("Tag");
+            binding.Source = this;
+            _image.SetBinding(Image.TagProperty, binding);
 
             Content = _image;
         }

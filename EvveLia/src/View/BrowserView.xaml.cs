@@ -73,9 +73,9 @@ namespace EvveLia.View
                     this.DataContext = product;
                 }
             }
-            catch (Exception ec)
+            catch (Exception ex)
             {
-                MessageBox.Show(ec.Message);
+                MessageBox.Show(ex.Message);
             }
         }
 
@@ -87,8 +87,8 @@ namespace EvveLia.View
                 // raises close if it fails.
                 try
                 {
-                    var wapp = GetIWebBrowser();
-                    if (wapp != null) wapp.Stop();
+                    var webBrowser = GetIWebBrowser();
+                    if (webBrowser != null) webBrowser.Stop();
                 }
                 catch
                 {

@@ -46,13 +46,12 @@ namespace EvveLia.View
 
 
 
-            // Wired to KeyDown despite the method name. Backspace goes back one level and Escape
-            // closes every level.
-            AddHandler(KeyDownEvent, new KeyEventHandler(UserControl_KeyUp));
+            // Backspace goes back one level and Escape closes every level.
+            AddHandler(KeyDownEvent, new KeyEventHandler(UserControl_KeyDown));
             Visibility = Visibility.Hidden;
         }
 
-        private void UserControl_KeyUp(object sender, KeyEventArgs e)
+        private void UserControl_KeyDown(object sender, KeyEventArgs e)
         {
             if (e.Key == Key.Back)
                 Back();

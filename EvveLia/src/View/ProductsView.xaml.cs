@@ -50,15 +50,15 @@ namespace EvveLia.View
 
         private void SelectProduct_MouseLeftButtonClick(object sender, MouseButtonEventArgs e)
         {
-            var el = e.OriginalSource as FrameworkElement;
+            var element = e.OriginalSource as FrameworkElement;
 
             // Only the template's Grid and TextBlock carry the "go" tag. The transparent Grid
             // background makes empty space in the row hit-testable. Presses elsewhere, such as on
             // the scrollbar, pass through.
-            if (el != null && el.Tag != null && el.Tag.ToString() == "go")
+            if (element != null && element.Tag != null && element.Tag.ToString() == "go")
             {
                 // Throws if the item's DataContext isn't a Product.
-                var product = (Product)el.DataContext;
+                var product = (Product)element.DataContext;
 
                 if (SelectProduct != null && SelectProduct.CanExecute(product))
                     SelectProduct.Execute(product);

@@ -405,8 +405,8 @@ namespace EvveLia.ViewModel
                 // being collected.
                 _statisticsTimer = new System.Threading.Timer((o)=>SendStatistics());
                 // One hour is 3,600,000 ms, which fits in an int.
-                int c = (int)TimeSpan.FromHours(1).TotalMilliseconds;
-                _statisticsTimer.Change(c, c);
+                int hour = (int)TimeSpan.FromHours(1).TotalMilliseconds;
+                _statisticsTimer.Change(hour, hour);
             }
 
             // Sample data for the designer: four articles, categories and products, with the first
@@ -599,8 +599,8 @@ namespace EvveLia.ViewModel
                 List<ClicksStatistic> clicks;
                 List<TimeStatistic> times;
 
-                List<ClickStatisticItem> jClics = new List<ClickStatisticItem>();
-                List<TimeStatisticItem> jTimes = new List<TimeStatisticItem>();
+                List<ClickStatisticItem> clickItems = new List<ClickStatisticItem>();
+                List<TimeStatisticItem> timeItems = new List<TimeStatisticItem>();
 
                 // The model is locked while the report is read from it, but not during the send.
                 lock (_modelLock)
@@ -610,7 +610,7 @@ namespace EvveLia.ViewModel
 
                     foreach (var item in clicks)
                     {
-                        jClics.Add(new ClickStatisticItem()
+                        clickItems.Add(new ClickStatisticItem()
                         {
                             Count = item.ClicksCount,
                             ClickType = ((Statistics.ClickTypes)item.ClickType).ToString(),
@@ -621,7 +621,7 @@ namespace EvveLia.ViewModel
                     }
                     foreach (var item in times)
                     {
-                        jTimes.Add(new TimeStatisticItem()
+                        timeItems.Add(new TimeStatisticItem()
                         {
                             ID = item.ItemID,
                             Time = item.Time.ToString(),
@@ -648,8 +648,8 @@ namespace EvveLia.ViewModel
                     InMinimized = MainWindow.Instance.InMinimized.ToString(),
                     InNormal = MainWindow.Instance.InNormal.ToString(),
                     InTray = MainWindow.Instance.InTray.ToString(),
-                    Clicks = jClics,
-                    Times = jTimes
+                    Clicks = clickItems,
+                    Times = timeItems
                 };
 
 
@@ -690,23 +690,23 @@ namespace EvveLia.ViewModel
         /// </summary>
         private List<ClicksStatistic> GetClicks()
         {
-            var sended = Model.ClicksStatistics.ToList();
-            var notSend = Model.ObjectStateManager.GetObjectStateEntries(EntityState.Added).Where(o => o.Entity != null).Select(o => o.Entity).OfType<ClicksStatistic>().ToList();
+            var saved = Model.ClicksStatistics.ToList();
+            var pending = Model.ObjectStateManager.GetObjectStateEntries(EntityState.Added).Where(o => o.Entity != null).Select(o => o.Entity).OfType<ClicksStatistic>().ToList();
 
-            if (sended.Any())
+            if (saved.Any())
             {
-                foreach (var item in sended)
+                foreach (var item in saved)
                 {
-                    var old = notSend.FirstOrDefault(c => c.ClickType == item.ClickType && c.ItemID == item.ItemID);
+                    var old = pending.FirstOrDefault(c => c.ClickType == item.ClickType && c.ItemID == item.ItemID);
                     if (old != null)
                     {
                         old.ClicksCount += item.ClicksCount;
                     }
-                    else notSend.Add(item);
+                    else pending.Add(item);
                 }
             }
 
-            return notSend;
+            return pending;
         }
         /// <summary>
         /// Same merge for durations: a saved 00:02:00 plus a pending 00:00:30 is reported as
@@ -714,23 +714,23 @@ namespace EvveLia.ViewModel
         /// </summary>
         private List<TimeStatistic> GetTimes()
         {
-            var sended = Model.TimeStatistics.ToList();
-            var notSend = Model.ObjectStateManager.GetObjectStateEntries(EntityState.Added).Where(o => o.Entity != null).Select(o => o.Entity).OfType<TimeStatistic>().ToList();
+            var saved = Model.TimeStatistics.ToList();
+            var pending = Model.ObjectStateManager.GetObjectStateEntries(EntityState.Added).Where(o => o.Entity != null).Select(o => o.Entity).OfType<TimeStatistic>().ToList();
 
-            if (sended.Any())
+            if (saved.Any())
             {
-                foreach (var item in sended)
+                foreach (var item in saved)
                 {
-                    var old = notSend.FirstOrDefault(c => c.TimeType == item.TimeType && c.ItemID == item.ItemID);
+                    var old = pending.FirstOrDefault(c => c.TimeType == item.TimeType && c.ItemID == item.ItemID);
                     if (old != null)
                     {
                         old.Time += item.Time;
                     }
-                    else notSend.Add(item);
+                    else pending.Add(item);
                 }
             }
 
-            return notSend;
+            return pending;
         }
 
         /// <summary>
@@ -756,8 +756,8 @@ namespace EvveLia.ViewModel
             }
             if (type == Statistics.ClickTypes.Category)
             {
-                var a = Model.Categories.FirstOrDefault(i => i.CategoryID == id);
-                return a != null ? a.Name : null;
+                var c = Model.Categories.FirstOrDefault(i => i.CategoryID == id);
+                return c != null ? c.Name : null;
             }
 
             return null;
@@ -779,8 +779,8 @@ namespace EvveLia.ViewModel
             }
             if (type == Statistics.TimeTypes.Category)
             {
-                var a = Model.Categories.FirstOrDefault(i => i.CategoryID == id);
-                return a != null ? a.Name : null;
+                var c = Model.Categories.FirstOrDefault(i => i.CategoryID == id);
+                return c != null ? c.Name : null;
             }
 
             return null;

@@ -1,5 +1,4 @@
 namespace Microsoft.Shell {
-    using Microsoft.Shell;
     using System;
     using System.ComponentModel;
     using System.Runtime.InteropServices;
@@ -13,26 +12,26 @@ namespace Microsoft.Shell {
         [DllImport("shell32.dll", EntryPoint="CommandLineToArgvW", CharSet=CharSet.Unicode)]
         private static extern IntPtr _CommandLineToArgvW([MarshalAs(UnmanagedType.LPWStr)] string cmdLine, out int numArgs);
         public static string[] CommandLineToArgvW(string cmdLine) {
-            IntPtr ptr = IntPtr.Zero;
+            IntPtr argv = IntPtr.Zero;
             try {
-                int num;
-                ptr = _CommandLineToArgvW(cmdLine, out num);
-                if (ptr == IntPtr.Zero) {
+                int numArgs;
+                argv = _CommandLineToArgvW(cmdLine, out numArgs);
+                if (argv == IntPtr.Zero) {
                     throw new Win32Exception();
                 }
-                // The block holds num pointers, one per argument. Each string is copied out before
-                // the block is freed.
-                string[] strArray = new string[num];
-                for (int i = 0; i < num; i++) {
-                    IntPtr ptr2 = Marshal.ReadIntPtr(ptr, i * Marshal.SizeOf(typeof(IntPtr)));
-                    strArray[i] = Marshal.PtrToStringUni(ptr2);
+                // The block holds numArgs pointers, one per argument. Each string is copied out
+                // before the block is freed.
+                string[] args = new string[numArgs];
+                for (int i = 0; i < numArgs; i++) {
+                    IntPtr arg = Marshal.ReadIntPtr(argv, i * Marshal.SizeOf(typeof(IntPtr)));
+                    args[i] = Marshal.PtrToStringUni(arg);
                 }
-                return strArray;
+                return args;
             }
             finally {
                 // The pointer array and strings are a single allocation. It is released here even
                 // when marshalling throws, so the strings must not be used after this.
-                IntPtr ptr3 = _LocalFree(ptr);
+                _LocalFree(argv);
             }
         }
 
