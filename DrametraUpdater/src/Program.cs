@@ -31,19 +31,19 @@ namespace DrametraUpdater
 
                     DirectoryInfo updatePath = new DirectoryInfo(args[0]);
                     DirectoryInfo drametraPath = new DirectoryInfo(args[1]);
-                    string fileToDeletePath;
+                    string targetPath;
 
                     foreach (var file in updatePath.GetFiles("*", SearchOption.AllDirectories))
                     {                 
                         // Files in subfolders go to the same subfolders of the install folder.
-                        fileToDeletePath = Path.Combine(drametraPath.FullName, file.FullName.Substring(updatePath.FullName.Length).TrimStart(Path.DirectorySeparatorChar));
-                        Directory.CreateDirectory(Path.GetDirectoryName(fileToDeletePath));
+                        targetPath = Path.Combine(drametraPath.FullName, file.FullName.Substring(updatePath.FullName.Length).TrimStart(Path.DirectorySeparatorChar));
+                        Directory.CreateDirectory(Path.GetDirectoryName(targetPath));
                         // MoveTo fails if the target exists, so the old file is deleted first.
-                        if (File.Exists(fileToDeletePath))
+                        if (File.Exists(targetPath))
                         {
-                            File.Delete(fileToDeletePath);
+                            File.Delete(targetPath);
                         }
-                        file.MoveTo(fileToDeletePath);
+                        file.MoveTo(targetPath);
                     }
                     Process.Start(Path.Combine(args[1], "EvveLia.exe"));
                     // Every file has been moved; the now empty subfolders go with it.
